@@ -90,8 +90,8 @@ public class PlayerScript : MonoBehaviour
             // leaves the player settled.
             if (timer / maxTime < 1)
             {
-                playerPos.transform.position = lerpPos();
                 timer += Time.deltaTime;
+                playerPos.transform.position = lerpPos();
                 lerped = false;
             }else {
                 lerped = true;
