@@ -138,18 +138,13 @@ namespace UnityEngine
     {
         public Transform parent { get; private set; }
         internal readonly List<Transform> children = new List<Transform>();
-        public Vector3 localPosition;
+        private Vector3 localPosition;
         public Vector3 forward = Vector3.forward;
 
         public Vector3 position
         {
             get { return parent == null ? localPosition : parent.position + localPosition; }
             set { localPosition = parent == null ? value : value - parent.position; }
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
         }
 
         public void SetParent(Transform newParent)
