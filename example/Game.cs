@@ -17,7 +17,7 @@ public class Game
     public Camera camera;
     public PostProcessingProfile profile;
     public SoundMovement sound;
-    public Dictionary<(int x, int z), GameObject> tiles;
+    private Dictionary<(int x, int z), GameObject> tiles;
     private Dictionary<string, (GameObject[] panels, System.Action press)> buttons;
 
     public Game()
