@@ -116,7 +116,7 @@ public class Game
         OptionMenu options = Wire(optionsMenu.AddComponent<OptionMenu>(), "houseCanvas", house, "gardenCanvas", garden, "mainMenu", mainMenu);
         Wire(houseScript, "items", new[] { lamp, sofa }, "gardenCanvas", garden, "changeCamScript", changeCamera, "houseCanvas", house, "player", player, "playerPos", playerObject, "fade", fade);
         Wire(modificarCasa, "paredIluminada", new Sprite("lit wall"), "player", player);
-        Wire(gardenMove, "player", player, "houseCanvas", house, "gardenCanvas", garden, "playerPos", playerObject, "sound", gardenMove.GetComponent<SoundMovement>());
+        Wire(gardenMove, "player", player, "houseCanvas", house, "gardenCanvas", garden, "playerPos", playerObject, "sound", sound);
         SoundMovement.Compases[] bars = Enumerable.Range(0, 7).Select(g => new SoundMovement.Compases { compases = new[] { new AudioClip("bars " + g + "." + 0, 2), new AudioClip("bars " + g + "." + 1, 2) } }).ToArray();
         Wire(sound, "compas", bars, "ps", player, "sonidoMuerte", new AudioClip("death", 3), "sonidoInicial", new AudioClip("opening", 2), "audio", audio);
         Wire(prueba, "editor", cameraObject, "playerScript", player);
