@@ -222,18 +222,18 @@ public class SoundMovement : MonoBehaviour
 
     IEnumerator ReproductorCompases()
     {
-        // comp is the clip index within the current group.
-        int comp = 1;
+        // comp is the index of the last clip queued within the current group, -1 before the first.
+        int comp = -1;
         while (true)
         {
+            // Waits for the current clip to finish before queueing the next.
+            yield return new WaitWhile(() => audio.isPlaying);
             // A group change restarts the clip index.
             if (bloqueActual != compasActual)
             {
                 bloqueActual = compasActual;
-                comp = 0;
+                comp = -1;
             }
-            // Waits for the current clip to finish before queueing the next.
-            yield return new WaitWhile(() => audio.isPlaying);
             // Wraps to the first clip after the last one.
             if (comp < compas[compasActual].compases.Length - 1)
             {

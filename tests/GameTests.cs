@@ -239,6 +239,9 @@ public class GameTests
             return game.sound.compasActual;
         }).ToArray();
         Assert.Equal(new[] { 0, 1, 1, 1, 2 }, groups);
+        // Group 2 came while a clip played, and its first clip followed that one.
+        game.Wait(0.5f);
+        Assert.Equal("bars 2.0", game.sound.audio.clip.name);
         Walk(DownArrow, LeftArrow);
         game.Wait(0.2f);
         Assert.Equal(0, game.sound.compasActual);
