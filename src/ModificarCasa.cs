@@ -10,7 +10,7 @@ public class ModificarCasa : MonoBehaviour
         if (player.maxSteps >= 15)
         {
             // Requires a second child that has an Image component.
-            transform.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = paredIluminada;
+            transform.GetChild(1).gameObject.GetComponent<Image>().sprite = paredIluminada;
             // Disabling stops Update, so the sprite swap happens only once.
             this.enabled = false;
         }
