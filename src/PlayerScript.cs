@@ -97,7 +97,7 @@ public class PlayerScript : MonoBehaviour
                 lerped = true;
             }
             // Shows the fraction left: 6 of 8 steps gives 0.75.
-            stepSlider.value = (float)currentStepsAvailable/(float) maxSteps;
+            stepSlider.value = (float)currentStepsAvailable/maxSteps;
             
         }
         
