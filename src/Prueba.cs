@@ -20,7 +20,7 @@ public class Prueba : MonoBehaviour
     void Start()
     {
         filters = editor.GetComponent<PostProcessingBehaviour>();        
-        ResetSauracion();
+        ResetSaturacion();
         ResetVignette();
         ResetAberracion();
         ResetGrain();
@@ -73,11 +73,11 @@ public class Prueba : MonoBehaviour
     {
         grain+=decremento;
         profile = filters.profile;
-        GrainModel.Settings grainS = profile.grain.settings;
-        grainS.intensity = aberracion;
-        profile.grain.settings = grainS;
+        GrainModel.Settings grainSettings = profile.grain.settings;
+        grainSettings.intensity = aberracion;
+        profile.grain.settings = grainSettings;
     }
-    void ResetSauracion()
+    void ResetSaturacion()
     {
         saturacion = 1f;
         profile = filters.profile;
@@ -105,9 +105,9 @@ public class Prueba : MonoBehaviour
     {
         grain=0f;
         profile = filters.profile;
-        GrainModel.Settings grainS = profile.grain.settings;
-        grainS.intensity = vignette;
-        profile.grain.settings = grainS;
+        GrainModel.Settings grainSettings = profile.grain.settings;
+        grainSettings.intensity = vignette;
+        profile.grain.settings = grainSettings;
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public class Prueba : MonoBehaviour
     public void OnDisable()
     {
         EstablecerDecrementoPorMovimiento();
-        ResetSauracion();
+        ResetSaturacion();
         ResetVignette();
         ResetAberracion();
         ResetGrain();
